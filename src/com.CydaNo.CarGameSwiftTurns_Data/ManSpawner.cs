@@ -10,6 +10,13 @@ public class ManSpawner : MonoBehaviour
     public TargetWalker Car;
     public GameCanvasControl GCC;
     public LastDestinationControl LDC;
+
+    void Start()
+    {
+        SpawnMen();
+        LDC.PlaceLastPosition(DropOffPoints[PickUpPoints.Count - 1].IG.transform.position, LDC.FinalorNormal);
+    }
+
     void ReshuffleMen (ManController[] MenArray)
     {
         for (int t = 0; t < MenArray.Length; t++)
