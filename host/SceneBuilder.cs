@@ -81,7 +81,6 @@ public static class SceneBuilder
         obstacle.AddComponent<Collider2D>();
         PathPoints path = Add<PathPoints>("PathPoints", road);
         path.m_pathController = Add<FollowPath>("FollowPath", path.transform);
-        path.m_pathController.PathPoints = drops.Select(d => d.transform).ToArray();
         path.PointerPositionLeft = new Vector3(-1.5f, 0);
         path.PointerPositionRight = new Vector3(1.5f, 0);
         path.PointerPositionLeftCrossing = new Vector3(-1.5f, 1);

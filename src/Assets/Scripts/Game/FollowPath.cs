@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// A road piece's path: the points a car follows on it.
+// A road piece's path; PathPoints removes it with DestroyTheFollowPath.
 public class FollowPath : MonoBehaviour
 {
-    public Transform[] PathPoints;
 }
