@@ -16,12 +16,12 @@ public class GameOverPanelControl : MonoBehaviour
 	{
 		isRewardedVideoAvailable = AdController.Instance.RewardedVideoAvailable;
 		FillCircle.fillAmount = (SecondChanceMaxTime - SeceondChanceCounter) / SecondChanceMaxTime;
-		float b = 1.25f;
+		float delay = 1.25f;
 		if (Car.LevelComplete)
 		{
-			b = 1.6f;
+			delay = 1.6f;
 		}
-		base.GetComponent<Image>().DOFade(0.75f, 0f).SetDelay(b).OnComplete(delegate()
+		base.GetComponent<Image>().DOFade(0.75f, 0f).SetDelay(delay).OnComplete(delegate()
 		{
 			GDPRConsentManager.Instance.EnablefixConsentAlertWindow();
 			if (Car.LevelComplete)
@@ -137,8 +137,8 @@ public class GameOverPanelControl : MonoBehaviour
 			this.LevelCompleteButton.transform.GetChild(0).GetComponent<Text>().text = "TAP TO RESTART";
 		}
 		this.LevelCompleteButton.SetActive(true);
-		int @int = PlayerPrefs.GetInt("GamesPlayed");
-		PlayerPrefs.SetInt("GamesPlayed", @int + 1);
+		int gamesPlayed = PlayerPrefs.GetInt("GamesPlayed");
+		PlayerPrefs.SetInt("GamesPlayed", gamesPlayed + 1);
 		DeviceSupport.Instance.GamesPlayed++;
 		if (!AdController.Instance.DifferentRuleApplied)
 		{
@@ -221,17 +221,17 @@ public class GameOverPanelControl : MonoBehaviour
 	public void OnLevelCOmpleteButtonPressed()
 	{
 		int gamesPlayed = DeviceSupport.Instance.GamesPlayed;
-		int @int = PlayerPrefs.GetInt("GamesPlayed");
-		if (@int % 10 == 0 && gamesPlayed == 4)
+		int totalGamesPlayed = PlayerPrefs.GetInt("GamesPlayed");
+		if (totalGamesPlayed % 10 == 0 && gamesPlayed == 4)
 		{
 			DeviceSupport.Instance.showRateOnNextSession = true;
 		}
-		else if (@int % 10 == 0 || DeviceSupport.Instance.showRateOnNextSession)
+		else if (totalGamesPlayed % 10 == 0 || DeviceSupport.Instance.showRateOnNextSession)
 		{
-			int @int2 = PlayerPrefs.GetInt("AndroidReviewAppearNum");
-			bool flag = PlayerPrefs.GetInt("AndroidReviewGiven") == 1;
-			bool flag2 = Application.internetReachability != NetworkReachability.NotReachable;
-			if (!flag && @int2 < 3 && flag2)
+			int reviewAppearNum = PlayerPrefs.GetInt("AndroidReviewAppearNum");
+			bool reviewGiven = PlayerPrefs.GetInt("AndroidReviewGiven") == 1;
+			bool online = Application.internetReachability != NetworkReachability.NotReachable;
+			if (!reviewGiven && reviewAppearNum < 3 && online)
 			{
 				PurchaseHandler.Instance.OpenAndroidReviewPanel();
 				PlayerPrefs.SetInt("AndroidReviewAppearNum", PlayerPrefs.GetInt("AndroidReviewAppearNum") + 1);
