@@ -62,7 +62,7 @@ namespace DG.Tweening
         internal static readonly List<Tween> tweens = new List<Tween>();
 
         public static Sequence Sequence() => Add(new Sequence());
-        public static void Kill(object targetOrId, bool complete = false) => tweens.RemoveAll(t => Equals(t.id, targetOrId));
+        public static void Kill(object targetOrId) => tweens.RemoveAll(t => Equals(t.id, targetOrId));
 
         internal static T Add<T>(T tween) where T : Tween { tweens.Add(tween); return tween; }
 
@@ -110,13 +110,13 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform t, float endValue, float duration) =>
             Move(t, () => t.localScale, v => t.localScale = v, v => endValue * Vector3.one, duration);
 
-        public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false) =>
+        public static Tweener DOMoveY(this Transform t, float endValue, float duration) =>
             Move(t, () => t.position, v => t.position = v, v => new Vector3(v.x, endValue, v.z), duration);
 
-        public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration, bool snapping = false) =>
+        public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration) =>
             Move(t, () => t.localPosition, v => t.localPosition = v, v => new Vector3(endValue, v.y, v.z), duration);
 
-        public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration, bool snapping = false) =>
+        public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration) =>
             Move(t, () => t.localPosition, v => t.localPosition = v, v => new Vector3(v.x, endValue, v.z), duration);
     }
 }

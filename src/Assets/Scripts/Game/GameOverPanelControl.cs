@@ -100,8 +100,8 @@ public class GameOverPanelControl : MonoBehaviour
 
 	private void OpenLevelCompleteButton(bool levelComplete)
 	{
-		DOTween.Kill("NoThanksButtonFade", false);
-		DOTween.Kill("NoThanksButtonBig", false);
+		DOTween.Kill("NoThanksButtonFade");
+		DOTween.Kill("NoThanksButtonBig");
 		this.LevelCompleteButton.transform.localScale = Vector3.one;
 		this.LevelCompleteButton.transform.GetChild(0).GetComponent<Text>().DOFade(1f, 0.25f);
 		if (levelComplete)
@@ -173,17 +173,17 @@ public class GameOverPanelControl : MonoBehaviour
 		this.GCC.updateCashAmount(this.GCC.CashCollectedInThisRun);
 		this.CashEarnedText.GetComponent<CashAnimation>().endValue = this.GCC.CashCollectedInThisRun;
 		AudioManager.Instance.playSFX("RewardedButton", 0.5f);
-		ParticleSystem particleSystem = UnityEngine.Object.Instantiate<ParticleSystem>(this.MoneyParticle);
+		ParticleSystem particleSystem = Instantiate(this.MoneyParticle);
 		particleSystem.transform.position = this.DoubleEarningButton.transform.position;
 		particleSystem.GetComponent<Renderer>().sortingOrder = 21;
-		TextMeshPro newMoneyText = UnityEngine.Object.Instantiate<TextMeshPro>(this.MoneyText);
+		TextMeshPro newMoneyText = Instantiate(this.MoneyText);
 		newMoneyText.transform.position = this.DoubleEarningButton.transform.position;
 		newMoneyText.text = "+$" + (this.GCC.CashCollectedInThisRun / 2).ToString();
 		newMoneyText.DOFade(1f, 0.5f).OnComplete(delegate()
 		{
 			newMoneyText.DOFade(0f, 0.25f).SetDelay(1f);
 		});
-		newMoneyText.transform.DOMoveY(newMoneyText.transform.position.y + 1.25f, 0.5f, false).SetEase(Ease.OutBack);
+		newMoneyText.transform.DOMoveY(newMoneyText.transform.position.y + 1.25f, 0.5f).SetEase(Ease.OutBack);
 		if (SettingsPanelControl.Instance.VibrationOn)
 		{
 			iOSHapticFeedback.Instance.Trigger(iOSHapticFeedback.iOSFeedbackType.ImpactLight);
@@ -192,8 +192,8 @@ public class GameOverPanelControl : MonoBehaviour
 
 	public void ResetPanel()
 	{
-		DOTween.Kill("NoThanksButtonFade", false);
-		DOTween.Kill("NoThanksButtonBig", false);
+		DOTween.Kill("NoThanksButtonFade");
+		DOTween.Kill("NoThanksButtonBig");
 		this.SecondChancePanel.transform.localScale = Vector3.zero;
 		this.NoThanksButton.transform.GetChild(0).GetComponent<Text>().DOFade(0f, 0f);
 		this.NoThanksButton.transform.localScale = Vector3.zero;
