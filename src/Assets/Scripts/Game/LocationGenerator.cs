@@ -37,72 +37,52 @@ public class LocationGenerator : MonoBehaviour
 
         if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.New_York)
         {
-            string[] NY_Locations = NewYorkLocations.ToArray();
-            int[] NY_Locations_index = Location_Index.ToArray();
-            assignlocationandName(NY_Locations, NY_Locations_index);
+            assignlocationandName(NewYorkLocations.ToArray(), Location_Index.ToArray());
         }
 
         if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.Sydney)
         {
-            string[] NY_Locations = SydneyLocations.ToArray();
-            int[] NY_Locations_index = Location_Index.ToArray();
-            assignlocationandName(NY_Locations, NY_Locations_index);
+            assignlocationandName(SydneyLocations.ToArray(), Location_Index.ToArray());
         }
 
         if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.London)
         {
-            string[] NY_Locations = LondonLocations.ToArray();
-            int[] NY_Locations_index = Location_Index.ToArray();
-            assignlocationandName(NY_Locations, NY_Locations_index);
+            assignlocationandName(LondonLocations.ToArray(), Location_Index.ToArray());
         }
 
         if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.Paris)
         {
-            string[] NY_Locations = Paris_Locations.ToArray();
-            int[] NY_Locations_index = Location_Index.ToArray();
-            assignlocationandName(NY_Locations, NY_Locations_index);
+            assignlocationandName(Paris_Locations.ToArray(), Location_Index.ToArray());
         }
 
         if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.Egypt)
         {
-            string[] NY_Locations = CairoLocations.ToArray();
-            int[] NY_Locations_index = Location_Index.ToArray();
-            assignlocationandName(NY_Locations, NY_Locations_index);
+            assignlocationandName(CairoLocations.ToArray(), Location_Index.ToArray());
         }
 
         if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.Italy)
         {
-            string[] NY_Locations = PisaLocations.ToArray();
-            int[] NY_Locations_index = Location_Index.ToArray();
-            assignlocationandName(NY_Locations, NY_Locations_index);
+            assignlocationandName(PisaLocations.ToArray(), Location_Index.ToArray());
         }
 
         if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.Moscow)
         {
-            string[] NY_Locations = MoscowLocations.ToArray();
-            int[] NY_Locations_index = Location_Index.ToArray();
-            assignlocationandName(NY_Locations, NY_Locations_index);
+            assignlocationandName(MoscowLocations.ToArray(), Location_Index.ToArray());
         }
 
         if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.India)
         {
-            string[] NY_Locations = AgraLocations.ToArray();
-            int[] NY_Locations_index = Location_Index.ToArray();
-            assignlocationandName(NY_Locations, NY_Locations_index);
+            assignlocationandName(AgraLocations.ToArray(), Location_Index.ToArray());
         }
 
         if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.SanFrancisco)
         {
-            string[] NY_Locations = SanFranciscoLocqtions.ToArray();
-            int[] NY_Locations_index = Location_Index.ToArray();
-            assignlocationandName(NY_Locations, NY_Locations_index);
+            assignlocationandName(SanFranciscoLocqtions.ToArray(), Location_Index.ToArray());
         }
 
         if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.Brazil)
         {
-            string[] NY_Locations = BrazilLocations.ToArray();
-            int[] NY_Locations_index = Location_Index.ToArray();
-            assignlocationandName(NY_Locations, NY_Locations_index);
+            assignlocationandName(BrazilLocations.ToArray(), Location_Index.ToArray());
         }
     }
 
