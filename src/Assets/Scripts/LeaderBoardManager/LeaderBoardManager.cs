@@ -47,7 +47,7 @@ public class LeaderBoardManager : MonoBehaviour
     {
         if (this.initializationSuccessFull)
         {
-            long currentLevel = (long)PlayerPrefs.GetInt("CurrentLevel") - 1; // because the level is aldready increased by 1 at the end of a level
+            long currentLevel = PlayerPrefs.GetInt("CurrentLevel") - 1; // because the level is aldready increased by 1 at the end of a level
             if (currentLevel > 0)
             {
                 ReportScore(currentLevel);

@@ -57,7 +57,7 @@ public class CanvasSplash : MonoBehaviour
 
 	private void SetSplash()
 	{
-		float screenRatio = ((float)Screen.height) / ((float)Screen.width);
+		float screenRatio = (float)Screen.height / Screen.width;
 
 		if (screenRatio < 1.5f) // for iPad 
 		{
