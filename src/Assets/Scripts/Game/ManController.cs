@@ -218,7 +218,7 @@ public class ManController : MonoBehaviour
         
     }
 
-    void asr(){
+    void ResumeCarAfterPickUp(){
                 if (SettingsPanelControl.Instance.VibrationOn)
                 {
                     iOSHapticFeedback.Instance.Trigger(iOSHapticFeedback.iOSFeedbackType.ImpactLight);
