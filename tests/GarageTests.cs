@@ -10,7 +10,7 @@ public class GarageTests : GameTest
     string OpenGarage() => Run("wait 4.5", "click GarageControl SetActive true", "wait 1", "show");
 
     [Fact]
-    public void Job9_GarageOpensOnTheChosenCarsPage_SwipesBetweenPages()
+    public void GarageOpensOnTheChosenCarsPage_SwipesBetweenPages()
     {
         Assert.Contains("UnlockTypeText: UNLOCK FOR CASH", OpenGarage());
         Assert.Equal(0, Garage.SelectedSubPanelNumber);
@@ -35,7 +35,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job10_RandomUnlockForCash()
+    public void RandomUnlockForCash()
     {
         OpenGarage();
         PlayerPrefs.SetInt("Cash", 999);
@@ -69,7 +69,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job11_CashForAVideo()
+    public void CashForAVideo()
     {
         OpenGarage();
         string shown = Run("click RewardedVideoButtonControl OnRewardedVideoButtonPressed", "wait 0.5", "show");
@@ -80,7 +80,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job12_VideoCarUnlocksAfterItsVideos_VIPAndUnlockedCars()
+    public void VideoCarUnlocksAfterItsVideos_VIPAndUnlockedCars()
     {
         OpenGarage();
         string first = Run("click VideoCar1 OnCarButtonPressed", "show");
@@ -102,7 +102,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job13_BackClosesTheGarageAndRefreshesTheHomeButtons()
+    public void BackClosesTheGarageAndRefreshesTheHomeButtons()
     {
         OpenGarage();
         PlayerPrefs.SetInt("Cash", 1000);

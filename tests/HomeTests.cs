@@ -7,7 +7,7 @@ public class HomeTests : GameTest
     GameObject Indicator => Program.Find("IndicatorPanel");
 
     [Fact]
-    public void Job14_ButtonStateShowsTheIndicatorVIPTextAndNoAds()
+    public void ButtonStateShowsTheIndicatorVIPTextAndNoAds()
     {
         string screen = Run("wait 4.5", "show");
         Assert.False(Indicator.activeSelf);
@@ -37,7 +37,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void Job15_VIPButtonOpensTheVIPPanel()
+    public void VIPButtonOpensTheVIPPanel()
     {
         string heard = Run("wait 4.5", "click HomePanelControl OnVIPButtonPressed", "show");
         Assert.Contains("sound: Button", heard);
@@ -45,7 +45,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void Job16_LeaderboardSignsInThenReportsTheBestLevel()
+    public void LeaderboardSignsInThenReportsTheBestLevel()
     {
         PlayerPrefs.SetInt("CurrentLevel", 3);
         string first = Run("wait 4.5", "click HomePanelControl OnLeaderBoardButtonPressed");
@@ -58,7 +58,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void Job17_NoAdsShowsTheLoadingPanelUntilItTimesOut()
+    public void NoAdsShowsTheLoadingPanelUntilItTimesOut()
     {
         GameObject loading = Program.Find("IAPLoadingPanel");
         Run("wait 4.5", "click HomePanelControl onNoAdsButtonPressed", "wait 1");
@@ -74,7 +74,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void Job18_PublicCalls()
+    public void PublicCalls()
     {
         string pointers = Run("wait 4.5", "click PathPoints ReturnPointerPositioin true false", "click PathPoints ReturnPointerPositioin true true",
             "click PathPoints ReturnPointerPositioin false false", "click PathPoints ReturnPointerPositioin false true");

@@ -12,7 +12,7 @@ public class LevelTests : GameTest
     GameObject Obstacle => Program.Find("Obstacle");
 
     [Fact]
-    public void Job1_SplashShowsByScreenThenHomePanel_SkippedOnReload()
+    public void SplashShowsByScreenThenHomePanel_SkippedOnReload()
     {
         string first = Run("show");
         Assert.Contains("/CanvasSplash/iPhoneSplash", first);
@@ -32,7 +32,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job2_LevelIsSetUp()
+    public void LevelIsSetUp()
     {
         string screen = Run("wait 4.5", "show");
         var pickUps = All("PickUpLineControl").Select(g => g.GetComponent<PickUpLineControl>()).ToList();
@@ -49,7 +49,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job3_TapStartsTheRunOnce()
+    public void TapStartsTheRunOnce()
     {
         Play();
         Run("wait 1");
@@ -62,7 +62,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job4_CarPicksUpEachMan()
+    public void CarPicksUpEachMan()
     {
         Play();
         ManController first = Car.MenToPickUpList[0];
@@ -80,7 +80,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job5_CarDropsAManForTips_InspireTextWraps()
+    public void CarDropsAManForTips_InspireTextWraps()
     {
         var canvas = Get<GameCanvasControl>("GameCanvasControl");
         PlayerPrefs.SetInt("inspireTextIndex", canvas.InspirationTexts.Length - 1);
@@ -101,7 +101,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job6_LevelCompletes_ContinueLoadsTheNextLevel()
+    public void LevelCompletes_ContinueLoadsTheNextLevel()
     {
         Play();
         Until(() => Car.LevelComplete);
@@ -174,7 +174,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job7_DoubleTipsForAVideo()
+    public void DoubleTipsForAVideo()
     {
         Play();
         Until(() => Car.LevelComplete);
@@ -190,7 +190,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job8_CrashOffersASecondChance_NoThanksRestartsTheLevel()
+    public void CrashOffersASecondChance_NoThanksRestartsTheLevel()
     {
         Run("click Obstacle SetActive true");
         Play();
