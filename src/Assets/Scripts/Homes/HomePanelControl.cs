@@ -112,7 +112,7 @@ public class HomePanelControl : MonoBehaviour
         bool VIPState = PlayerPrefs.GetInt("IndicatorForVIP") == 1 ? true : false;
         int currentCash = PlayerPrefs.GetInt("Cash");
 
-        if (currentCash >= 1000 && !getNumberOfUnlockedCar() || VIPState == true)
+        if (currentCash >= 1000 && !allNormalCarsUnlocked() || VIPState == true)
         {
             IndicatorPanel.SetActive(true);
         }
@@ -141,7 +141,7 @@ public class HomePanelControl : MonoBehaviour
             NoAdsButton.interactable = true;
         }
     }
-    bool getNumberOfUnlockedCar()
+    bool allNormalCarsUnlocked()
     {
         int availableCar = 0;
         for (int i = 0; i < 18; i++)
