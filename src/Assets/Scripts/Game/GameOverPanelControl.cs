@@ -9,7 +9,7 @@ public class GameOverPanelControl : MonoBehaviour
 {
 	private void Awake()
 	{
-		GameOverPanelControl.Instance = this;
+		Instance = this;
 	}
 
 	private void OnEnable()
@@ -21,7 +21,7 @@ public class GameOverPanelControl : MonoBehaviour
 		{
 			delay = 1.6f;
 		}
-		base.GetComponent<Image>().DOFade(0.75f, 0f).SetDelay(delay).OnComplete(delegate()
+		GetComponent<Image>().DOFade(0.75f, 0f).SetDelay(delay).OnComplete(() =>
 		{
 			GDPRConsentManager.Instance.EnablefixConsentAlertWindow();
 			if (Car.LevelComplete)
@@ -36,7 +36,7 @@ public class GameOverPanelControl : MonoBehaviour
 					this.RestartCollectedText.DOFade(1f, 0.25f);
 					this.RestratEarnedText.DOFade(1f, 0.25f);
 				}
-				this.SecondChancePanel.transform.DOScale(0.9f, 0.25f).SetEase(Ease.OutBack).OnComplete(delegate()
+				this.SecondChancePanel.transform.DOScale(0.9f, 0.25f).SetEase(Ease.OutBack).OnComplete(() =>
 				{
 					this.activateTimer = true;
 					this.NoThanksButton.transform.GetChild(0).GetComponent<Text>().DOFade(1f, 0.5f).SetDelay(0.5f).SetId("NoThanksButtonFade");
@@ -84,7 +84,7 @@ public class GameOverPanelControl : MonoBehaviour
 			{
 				this.activateTimer = false;
 				this.SecondChancePanel.transform.DOScale(0f, 0.25f).SetEase(Ease.InBack);
-				this.NoThanksButton.transform.GetChild(0).GetComponent<Text>().DOFade(0f, 0.25f).OnComplete(delegate()
+				this.NoThanksButton.transform.GetChild(0).GetComponent<Text>().DOFade(0f, 0.25f).OnComplete(() =>
 				{
 					this.NoThanksButton.transform.localScale = Vector3.zero;
 					this.OpenLevelCompleteButton(false);
@@ -179,7 +179,7 @@ public class GameOverPanelControl : MonoBehaviour
 		TextMeshPro newMoneyText = Instantiate(this.MoneyText);
 		newMoneyText.transform.position = this.DoubleEarningButton.transform.position;
 		newMoneyText.text = "+$" + (this.GCC.CashCollectedInThisRun / 2).ToString();
-		newMoneyText.DOFade(1f, 0.5f).OnComplete(delegate()
+		newMoneyText.DOFade(1f, 0.5f).OnComplete(() =>
 		{
 			newMoneyText.DOFade(0f, 0.25f).SetDelay(1f);
 		});
@@ -200,7 +200,7 @@ public class GameOverPanelControl : MonoBehaviour
 		this.LevelCompleteButton.transform.localScale = Vector3.zero;
 		this.LevelCompleteButton.transform.GetChild(0).GetComponent<Text>().DOFade(0f, 0f);
 		this.LevelCompleteButton.SetActive(false);
-		base.GetComponent<Image>().DOFade(0f, 0f);
+		GetComponent<Image>().DOFade(0f, 0f);
 		this.RestartCollectedText.DOFade(0f, 0f);
 		this.RestratEarnedText.DOFade(0f, 0f);
 		this.CashTextPanel.SetActive(false);
@@ -211,7 +211,7 @@ public class GameOverPanelControl : MonoBehaviour
 	{
 		this.activateTimer = false;
 		this.SecondChancePanel.transform.DOScale(0f, 0.25f).SetEase(Ease.InBack);
-		this.NoThanksButton.transform.GetChild(0).GetComponent<Text>().DOFade(0f, 0.25f).OnComplete(delegate()
+		this.NoThanksButton.transform.GetChild(0).GetComponent<Text>().DOFade(0f, 0.25f).OnComplete(() =>
 		{
 			this.NoThanksButton.transform.localScale = Vector3.zero;
 			this.OpenLevelCompleteButton(false);
