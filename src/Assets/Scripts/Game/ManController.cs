@@ -154,13 +154,13 @@ public class ManController : MonoBehaviour
                     multiplier = 2;
                 }
                 GameObject InspirationalText = Instantiate(InspireText);
-                if (ManDropPoint.GetComponent<IndexControl>().middle)
+                if (ManDropPoint.middle)
                 {
                     InspirationalText.transform.position = transform.position + new Vector3(0,0,0);
                 }
                 
                 
-                if (ManDropPoint.GetComponent<IndexControl>().right)
+                if (ManDropPoint.right)
                 {
                     InspirationalText.transform.position = transform.position + new Vector3(-0.25f, 0, 0);
                 }
@@ -199,9 +199,9 @@ public class ManController : MonoBehaviour
                 InspirationalText.transform.GetChild(0).GetComponent<TextMeshPro>().text = inspireText;
                 InspirationalText.transform.DOScale(0, 0.5f).SetDelay(1.5f).SetEase(Ease.InBack);
 
-                if(Car.menPicked == Car.MenToPickUpList.Count && LDC.GetComponent<LastDestinationControl>().FinalorNormal == 1)
+                if(Car.menPicked == Car.MenToPickUpList.Count && LDC.FinalorNormal == 1)
                 {
-                    LDC.GetComponent<LastDestinationControl>().ActivateFireWorks();
+                    LDC.ActivateFireWorks();
                     multiplier = 3;
                 }
 
