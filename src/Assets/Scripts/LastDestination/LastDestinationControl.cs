@@ -132,13 +132,13 @@ public class LastDestinationControl : MonoBehaviour
         }
         else
         {
-            int textindex = PlayerPrefs.GetInt("NormalLocationCount");
-            Monument.transform.localScale = NormalMonumentScale[textindex] * Vector3.one;
-            Monument.transform.localPosition = NormalMonumentPosition[textindex];
-            Monument.GetComponent<SpriteRenderer>().sprite = NormalMonumentSprite[textindex];
-            LocationName.transform.localPosition = NormalLocationNamePosition[textindex];
-            LocationName.setLoationName(NormalMonumentName[textindex]);
-            this.transform.position = lastDropPositiion + NormalLocationGap[textindex];
+            int normalLocationIndex = PlayerPrefs.GetInt("NormalLocationCount");
+            Monument.transform.localScale = NormalMonumentScale[normalLocationIndex] * Vector3.one;
+            Monument.transform.localPosition = NormalMonumentPosition[normalLocationIndex];
+            Monument.GetComponent<SpriteRenderer>().sprite = NormalMonumentSprite[normalLocationIndex];
+            LocationName.transform.localPosition = NormalLocationNamePosition[normalLocationIndex];
+            LocationName.setLoationName(NormalMonumentName[normalLocationIndex]);
+            this.transform.position = lastDropPositiion + NormalLocationGap[normalLocationIndex];
         }
         set = true;
     }
