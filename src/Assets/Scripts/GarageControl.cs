@@ -95,18 +95,18 @@ public class GarageControl : MonoBehaviour
         string CarType = PlayerPrefs.GetString("CarType");
         if (CarType == "NormalCar")
         {
-            var SGB = SubPanels[0].GetComponent<SubGarageControl>();
-            if (Id >= SGB.IndexMin && Id < SGB.IndexMax)
+            var subGarage = SubPanels[0].GetComponent<SubGarageControl>();
+            if (Id >= subGarage.IndexMin && Id < subGarage.IndexMax)
                 return 0;
 
-            SGB = SubPanels[1].GetComponent<SubGarageControl>();
-            if (Id >= SGB.IndexMin && Id < SGB.IndexMax)
+            subGarage = SubPanels[1].GetComponent<SubGarageControl>();
+            if (Id >= subGarage.IndexMin && Id < subGarage.IndexMax)
                 return 1;
         }
         else if (CarType == "VideoCar")
         {
-            var SGB = SubPanels[2].GetComponent<SubGarageControl>();
-            if (Id >= SGB.IndexMin && Id < SGB.IndexMax)
+            var subGarage = SubPanels[2].GetComponent<SubGarageControl>();
+            if (Id >= subGarage.IndexMin && Id < subGarage.IndexMax)
                 return 2;
         }
         else if (CarType == "VIPCar")
